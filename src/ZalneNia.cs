@@ -131,17 +131,18 @@ namespace VelteTix
                 // checked as one piece, which still reports those characters.
                 return new string[]{str};
             }
-            // The root is stripped only when it exists on this machine. Otherwise the whole string
-            // is checked, so "Z:\a" fails on ':' and '\' when drive Z is absent.
-            if (!string.IsNullOrEmpty(pathRoot)&&  System.IO.Directory.Exists(pathRoot))
+            // The root is stripped whether or not it exists on this machine, and a relative path
+            // is split too.
+            if (!string.IsNullOrEmpty(pathRoot))
             {
-                // With C:\ present, "C:\data\a.txt" becomes "data\a.txt" and splits into {"data",
+                // "C:\data\a.txt" becomes "data\a.txt" and splits into {"data",
                 // "a.txt"}. '/' is not a split point here, so a forward slash still fails the
                 // check.
                 str = str.Substring(pathRoot.Length);
-                //Split result
-                return str.Split(System.IO.Path.DirectorySeparatorChar);
            }
+            //Split result
+            if (str != null)
+                return str.Split(System.IO.Path.DirectorySeparatorChar);
             
             return new string[]{str};
         } //ParseString

@@ -34,9 +34,10 @@ namespace VelteTix.Tests
         }
 
         [Fact]
-        public void PathCheckLeavesARootThatDoesNotExistToFail()
+        public void PathCheckSplitsARelativePath()
         {
-            Assert.False(checks.CheckValidCharactersForPath(@"Z:\a"));
+            Assert.True(checks.CheckValidCharactersForPath("data" + Sep + "a.txt"));
+            Assert.False(checks.CheckValidCharactersForPath("data" + Sep + "a?.txt"));
         }
 
         [Fact]
