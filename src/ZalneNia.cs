@@ -12,13 +12,13 @@ namespace VelteTix
         public readonly char[] INVALID_APTCHARS = { '"',  '\'' };
         public string InvalidCharactersMsg =
             "The input value contains invalid characters. Please refer to the  web page below for  further details. " +
-         "http://www.vendor.example/developer/invalid_characters.html";
+         InvalidCharactersURL;
         public readonly string InvalidCharactersDBMsg =
             "The input value contains characters that are invalid for our storage media. These include, but are not limited to, single and double quotes, commas, semi-commas and equal signs.";
         public readonly string InvalidCharactersAPTMsg =
             "The input value contains invalid characters. Please refer to the  web page below for  further details. " +
         "Please note that in addition to the characters shown on the web page, single quotes are invalid in file names used for this analysis. " +
-        "http://www.vendor.example/developer/invalid_characters.html";
+        InvalidCharactersURL;
         public const string InvalidCharactersURL = "http://www.vendor.example/developer/invalid_characters.html";
 
         /// <summary>
