@@ -27,15 +27,13 @@ namespace VelteTix
         public bool CheckValidAndWideCharacters(string str)
         {
             string[] sArray = ParseString(str);
-            string lsData = string.Empty;
             foreach (string substr in sArray)
             {
                 // Forbidden characters are checked before width. The first failing segment ends
                 // the check.
                 if (!(CheckInvalidCharacters(substr, INVALID_CHARS)))
                     return false;
-                lsData = substr;
-                if (!(CheckWideChars(ref lsData)))
+                if (!(CheckWideChars(substr)))
                     return false;
             }
             return true;
@@ -69,7 +67,7 @@ namespace VelteTix
         /// </summary>
         public bool CheckForWideCharacters(string str)
         {
-            return CheckWideChars(ref str); 
+            return CheckWideChars(str); 
         }//CheckForWideCharacters
 
         /// <summary>
@@ -97,7 +95,6 @@ namespace VelteTix
         public bool CheckValidCharactersForAPT1(string str)
         {
             string[] sArray = ParseString(str);
-            string lsData = string.Empty;
             foreach (string substr in sArray)
             {
                 if (!(CheckInvalidCharacters(substr, INVALID_CHARS)))
@@ -105,8 +102,7 @@ namespace VelteTix
                 // Quotes are rejected on top of the general file-name set.
                 if (!(CheckInvalidCharacters(substr, INVALID_APTCHARS)))
                     return false;
-                lsData = substr;
-                if (!(CheckWideChars(ref lsData)))
+                if (!(CheckWideChars(substr)))
                     return false;
             }
             return true;
@@ -172,7 +168,7 @@ namespace VelteTix
             return true;
         } //CheckInvalidCharacters
 
-        private bool CheckWideChars(ref string text)
+        private bool CheckWideChars(string text)
         {
             // Null and empty text count as single-byte.
             if (string.IsNullOrEmpty(text))
@@ -183,7 +179,7 @@ namespace VelteTix
                 // fails. Each half of a surrogate pair is above 255, so characters outside the
                 // basic plane always fail.
                 for (int i = 0; i < text.Length; i++)
-                    if (Convert.ToInt32(text[i]) > 255)
+                    if (text[i] > 255)
                         return false;
                 return true;
             }
